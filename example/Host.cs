@@ -1,0 +1,63 @@
+// Does the Unity engine's part for ElasticCollision: builds the scene, sends the script its Start,
+// Update and OnCollisionEnter messages by name, as Unity does, and moves the bodies frame by frame.
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Host
+{
+    public const int Frames = 250; // five simulated seconds a click
+    private const float FrameTime = 0.02f;
+
+    public readonly ElasticCollision Script = new ElasticCollision();
+    public readonly Dictionary<string, Button> Buttons = new Dictionary<string, Button>();
+
+    public Host()
+    {
+        Time.timeScale = 1f;
+        Script.object1 = Body(0f);
+        Script.object2 = Body(5f);
+        Script.velocity1Input = new TMP_InputField();
+        Script.velocity2Input = new TMP_InputField();
+        Script.velocity1Result = new TextMeshProUGUI();
+        Script.velocity2Result = new TextMeshProUGUI();
+        Script.buttonM1EqualsM2 = Buttons["equal"] = new Button();
+        Script.buttonM1MuchLessThanM2 = Buttons["less"] = new Button();
+        Script.buttonM1GreaterOrLessThanM2 = Buttons["greater"] = new Button();
+        Script.buttonTask2 = Buttons["task2"] = new Button();
+        Script.pauseButton = Buttons["pause"] = new Button();
+        Send("Start");
+    }
+
+    // Unit spheres of radius 0.5, on the x axis.
+    private static Rigidbody Body(float x)
+    {
+        var body = new Rigidbody();
+        body.transform.position = new Vector3(x, 0f, 0f);
+        return body;
+    }
+
+    private static bool Apart(Rigidbody a, Rigidbody b) =>
+        (b.transform.position - a.transform.position).magnitude > 1f;
+
+    public void Send(string message, params object[] args) =>
+        typeof(ElasticCollision).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(Script, args);
+
+    // One frame in Unity's order: physics step, contact message, then Update.
+    public void Frame()
+    {
+        Rigidbody a = Script.object1, b = Script.object2;
+        bool wereApart = Apart(a, b);
+        a.transform.position += a.velocity * (FrameTime * Time.timeScale);
+        b.transform.position += b.velocity * (FrameTime * Time.timeScale);
+        if (wereApart && !Apart(a, b))
+        {
+            var contact = new ContactPoint { normal = (b.transform.position - a.transform.position).normalized };
+            Send("OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = new[] { contact } });
+        }
+        Send("Update");
+    }
+}
