@@ -23,6 +23,7 @@ public class ElasticCollision : MonoBehaviour
     public bool isM1GreaterThanM2 = true;
     private bool isTask2 = false;
     private bool isPaused = false;
+    private bool hasInputError = false;
 
     private void Start()
     {
@@ -90,6 +91,9 @@ public class ElasticCollision : MonoBehaviour
 
     private void Update()
     {
+        // An input error message stays on screen until the next run.
+        if (hasInputError) return;
+
         // Обновление скорости объектов в реальном времени
         velocity1Result.text = $"{object1.velocity.magnitude:F2}";
         velocity2Result.text = $"{object2.velocity.magnitude:F2}";
@@ -149,8 +153,10 @@ public class ElasticCollision : MonoBehaviour
 
     private void RunSimulation(bool isNonCentral)
     {
+        hasInputError = false;
         if (!float.TryParse(velocity1Input.text, out v1))
         {
+            hasInputError = true;
             velocity1Result.text = "Ошибка ввода скорости первого объекта!";
             return;
         }
@@ -163,6 +169,7 @@ public class ElasticCollision : MonoBehaviour
         {
             if (!float.TryParse(velocity2Input.text, out v2))
             {
+                hasInputError = true;
                 velocity2Result.text = "Ошибка ввода скорости второго объекта!";
                 return;
             }
