@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class Host
 {
-    public const int Frames = 250; // five simulated seconds a click
+    public const int ClickFrames = 250; // five simulated seconds a click
     private const float FrameTime = 0.02f;
 
     public readonly ElasticCollision Script = new ElasticCollision();
@@ -59,5 +59,10 @@ public class Host
             Send("OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = new[] { contact } });
         }
         Send("Update");
+    }
+
+    public void Frames(int count = ClickFrames)
+    {
+        for (int i = 0; i < count; i++) Frame();
     }
 }

@@ -11,17 +11,12 @@ public class ElasticCollisionTests
     private string Readout1 => host.Script.velocity1Result.text;
     private string Readout2 => host.Script.velocity2Result.text;
 
-    private void Run(string speed1, string speed2, string click, int frames = Host.Frames)
+    private void Run(string speed1, string speed2, string click, int frames = Host.ClickFrames)
     {
         host.Script.velocity1Input.text = speed1;
         host.Script.velocity2Input.text = speed2;
         host.Buttons[click].onClick.Invoke();
-        Frames(frames);
-    }
-
-    private void Frames(int count)
-    {
-        for (int i = 0; i < count; i++) host.Frame();
+        host.Frames(frames);
     }
 
     [Theory]
@@ -45,7 +40,7 @@ public class ElasticCollisionTests
         Run("5", "", "task2", frames: 1);
         Assert.NotEqual(0f, Body1.velocity.z); // tilted off the line between the centres
 
-        Frames(Host.Frames);
+        host.Frames();
 
         // Equal masses, second body at rest: it takes the part along the normal, the first body
         // keeps the part across it, and the two end up at right angles.
@@ -59,14 +54,14 @@ public class ElasticCollisionTests
     {
         Run("5", "", "equal", frames: 0);
         host.Buttons["pause"].onClick.Invoke();
-        Frames(10);
+        host.Frames(10);
 
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(Vector3.zero, Body1.transform.position);
         Assert.Equal("5.00", Readout1);
 
         host.Buttons["pause"].onClick.Invoke();
-        Frames(10);
+        host.Frames(10);
         Assert.Equal(1f, Body1.transform.position.x, 3);
 
         host.Buttons["pause"].onClick.Invoke();
