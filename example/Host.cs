@@ -1,5 +1,6 @@
 // Does the Unity engine's part for ElasticCollision: builds the scene, sends the script its Start,
-// Update and OnCollisionEnter messages by name, as Unity does, and moves the bodies frame by frame.
+// FixedUpdate, Update and OnCollisionEnter messages by name, as Unity does, and moves the bodies
+// frame by frame.
 using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
@@ -46,16 +47,22 @@ public class Host
         typeof(ElasticCollision).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(Script, args);
 
-    // One frame in Unity's order: physics step, contact message, then Update.
+    // One frame in Unity's order: FixedUpdate, physics step, contact message, then Update.
     public void Frame()
     {
         Rigidbody a = Script.object1, b = Script.object2;
+        Send("FixedUpdate");
         bool wereApart = Apart(a, b);
         a.transform.position += a.velocity * (FrameTime * Time.timeScale);
         b.transform.position += b.velocity * (FrameTime * Time.timeScale);
         if (wereApart && !Apart(a, b))
         {
             var contact = new ContactPoint { normal = (b.transform.position - a.transform.position).normalized };
+            // The engine resolves the contact before the message, with its default material (no
+            // bounce): the bodies leave it with one common speed along the normal.
+            float impulse = Vector3.Dot(a.velocity - b.velocity, contact.normal) * a.mass * b.mass / (a.mass + b.mass);
+            a.velocity -= contact.normal * (impulse / a.mass);
+            b.velocity += contact.normal * (impulse / b.mass);
             Send("OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = new[] { contact } });
         }
         Send("Update");

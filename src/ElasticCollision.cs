@@ -24,6 +24,10 @@ public class ElasticCollision : MonoBehaviour
     private bool isTask2 = false;
     private bool isPaused = false;
     private bool hasInputError = false;
+    // Velocities from before the physics step: the engine has already resolved a contact by the
+    // time OnCollisionEnter runs.
+    private Vector3 velocity1BeforeStep;
+    private Vector3 velocity2BeforeStep;
 
     private void Start()
     {
@@ -216,6 +220,12 @@ public class ElasticCollision : MonoBehaviour
         }
     }
 
+    private void FixedUpdate()
+    {
+        velocity1BeforeStep = object1.velocity;
+        velocity2BeforeStep = object2.velocity;
+    }
+
     private void OnCollisionEnter(Collision collision)
     {
         // Обрабатываем только столкновение со вторым объектом
@@ -227,16 +237,16 @@ public class ElasticCollision : MonoBehaviour
         // Only the first contact point is used as the impact normal.
         Vector3 normal = collision.contacts[0].normal;
 
-        float v1n = Vector3.Dot(object1.velocity, normal);
-        float v2n = Vector3.Dot(object2.velocity, normal);
+        float v1n = Vector3.Dot(velocity1BeforeStep, normal);
+        float v2n = Vector3.Dot(velocity2BeforeStep, normal);
 
         // Применяем формулы упругого столкновения без изменения масс объектов местами
         float v1nAfter = ((m1 - m2) / (m1 + m2)) * v1n + (2 * m2 / (m1 + m2)) * v2n;
         float v2nAfter = (2 * m1 / (m1 + m2)) * v1n + ((m2 - m1) / (m1 + m2)) * v2n;
 
         // Обновляем скорости объектов, сохраняя тангенциальные компоненты
-        Vector3 v1AfterVector = object1.velocity - (normal * (v1n - v1nAfter));
-        Vector3 v2AfterVector = object2.velocity - (normal * (v2n - v2nAfter));
+        Vector3 v1AfterVector = velocity1BeforeStep - (normal * (v1n - v1nAfter));
+        Vector3 v2AfterVector = velocity2BeforeStep - (normal * (v2n - v2nAfter));
 
         object1.velocity = v1AfterVector;
         object2.velocity = v2AfterVector;
